@@ -1,0 +1,41 @@
+using System.Linq;
+using System.Reflection;
+using Xunit;
+
+/// <summary>
+/// The rules that the jobs rest on, where a job's own test takes one path only.
+/// </summary>
+public class RuleTests : GameTest
+{
+    // Below gameSpeedChange2AbovePTS the speed rises every gameSpeedChangesEveryPts points up to
+    // the maximum, where it is capped; from there the second increase comes every
+    // gameSpeedChangesEveryPts2 points, counted from the points that the first phase takes.
+    [Fact]
+    public void SpeedRisesToTheCappedMaximumThenBySecondIncreasesPastIt()
+    {
+        Game.gameMaxSpeedDefault = 6.5f;
+        StartPlaying();
+        FieldInfo score = typeof(PlayerController).GetField("score", BindingFlags.Instance | BindingFlags.NonPublic);
+        float[] speeds = new[] { 4, 5, 10, 15, 20, 30, 33, 34, 43 }.Select(points =>
+        {
+            score.SetValue(Player, points);
+            Game.ChangeSpeed();
+            return Player.jumpSpeed / 11 * 7;
+        }).ToArray();
+        Assert.Equal(new[] { 4, 5, 6, 6.5f, 6.5f, 6.5f, 7, 7, 7.5f }, speeds, new Near());
+    }
+
+    [Fact]
+    public void WithoutAdsEveryGameOnlyEachNthGameGetsAnInterstitial()
+    {
+        runner.scene.ads.GetComponent<adsController>().showAdsEveryGame = false;
+        StartPlaying();
+        Die();
+        Do("wait 6");
+        Assert.DoesNotContain("ad on screen", output.ToString());
+        Do("replayBtn", "tap");
+        Die();
+        Do("wait 2.2");
+        Assert.Contains("ad on screen: AppLovin interstitial", output.ToString());
+    }
+}
