@@ -35,7 +35,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         public string tag = "Untagged";
-        public bool activeSelf = true;
+        public bool activeSelf { get; private set; } = true;
         // Set by the start on a prefab's root: the prefab and its children stay out of the scene.
         public bool isPrefab;
         internal bool destroyed;

@@ -60,7 +60,7 @@ public abstract class GameTest : IDisposable
             Vector3 p = runner.scene.player.transform.position;
             bool threat = Obstacles.Any(o => Math.Sign(o.transform.position.x) == Math.Sign(p.x)
                 && o.transform.position.y - 0.5f < p.y + 2.0f && o.transform.position.y + 0.5f > p.y - 0.4f);
-            Engine.Step(tap: threat);
+            runner.Do(threat ? "tap" : "wait 0.02");
         }
         Assert.True(done());
         Assert.Equal(GAME_STATE.GAME, State);
@@ -72,7 +72,7 @@ public abstract class GameTest : IDisposable
     protected void Die()
     {
         for (int i = 0; i < 1000 && State == GAME_STATE.GAME; i++)
-            Engine.Step();
+            runner.Do("wait 0.02");
         Assert.NotEqual(GAME_STATE.GAME, State);
     }
 

@@ -112,7 +112,7 @@ public class JobTests : GameTest
         Assert.Equal(5.0f / 7 * 11, Player.jumpSpeed, 3);
         GameObject obstacle = Obstacles.OrderBy(o => o.transform.position.y).First();
         float y = obstacle.transform.position.y;
-        Engine.Step();
+        Do("wait 0.02");
         Assert.Equal(0.1f, y - obstacle.transform.position.y, 3);
 
         HashSet<GameObject> before = Obstacles.ToHashSet();
