@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -11,6 +12,7 @@ using UnityEngine.UI;
 /// </summary>
 public class Runner
 {
+    const string Commands = "commands: wait S, tap, space, a button's name, ad finish, ad skip, net off, net on, quit";
     public Scene scene;
     public bool quit;
     Dictionary<string, Action> buttons;
@@ -55,7 +57,7 @@ public class Runner
                 quit = true;
                 return "bye";
             default:
-                if (words.Length == 2 && words[0] == "wait" && float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds))
+                if (words.Length == 2 && words[0] == "wait" && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
                 {
                     for (int i = 0; i < Math.Round(seconds / Engine.step); i++)
                         Engine.Step();
@@ -67,7 +69,7 @@ public class Runner
                     buttons[command]();
                 }
                 else
-                    return "commands: wait S, tap, space, a button's name, ad finish, ad skip, net off, net on, quit";
+                    return Commands;
                 break;
         }
         return State();
@@ -97,7 +99,7 @@ public class Runner
     static void Main()
     {
         Runner runner = new Runner();
-        Console.WriteLine("Ninja between two walls. Commands: wait S, tap, space, a button's name, ad finish, ad skip, net off, net on, quit");
+        Console.WriteLine("A ninja between two walls; " + Commands);
         Console.WriteLine(runner.State());
         string line;
         while (!runner.quit && (line = Console.ReadLine()) != null)
