@@ -8,8 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public class Scene
 {
-    public GameObject cam, leaderboard, player, ads, canvas, logo, scripts;
-    public GameObject obstaclePrefab, bgPrefab, wallSpritePrefab;
+    public GameObject cam, player, ads, canvas, logo;
     public GameController game;
 
     public Scene()
@@ -21,7 +20,7 @@ public class Scene
         cam.AddComponent<Camera>().orthographicSize = 5;
         cam.AddComponent<CameraScript>().alwaysVisible = alwaysVisibleArea;
 
-        leaderboard = Make("leaderboard", 0, 0);
+        GameObject leaderboard = Make("leaderboard", 0, 0);
         // LeaderboardManager's one constant, the leaderboard id.
         leaderboard.AddComponent<LeaderboardScript>().leaderboardID = (string)typeof(LeaderboardManager).GetFields()[0].GetRawConstantValue();
 
@@ -50,7 +49,7 @@ public class Scene
         for (int i = 0; i < 5; i++)
             player.AddComponent<AudioSource>();
 
-        obstaclePrefab = Prefab("obstacle", "obstacle");
+        GameObject obstaclePrefab = Prefab("obstacle", "obstacle");
         Box(obstaclePrefab, 1.2f, 1);
         GameObject obstacleSprite = Make("obstacleSprite", 0, 0, obstaclePrefab.transform);
         Sprite(obstacleSprite, 1.2f, 1);
@@ -61,10 +60,10 @@ public class Scene
             if (field.FieldType == typeof(Sprite))
                 field.SetValue(oc, new Sprite { name = field.Name });
         oc.numOfObstacleGraphics = 10;
-        bgPrefab = Prefab("bg", "bg");
+        GameObject bgPrefab = Prefab("bg", "bg");
         Sprite(bgPrefab, 5.4f, 4);
         bgPrefab.AddComponent<BGScript>().speed = 2;
-        wallSpritePrefab = Prefab("wallSprite", "solidWall");
+        GameObject wallSpritePrefab = Prefab("wallSprite", "solidWall");
         Sprite(wallSpritePrefab, 0.5f, 2);
         wallSpritePrefab.AddComponent<BGScript>().speed = 4;
 
@@ -84,7 +83,7 @@ public class Scene
         canvas.AddComponent<AudioSource>();
         canvas.AddComponent<AudioSource>();
 
-        scripts = Make("scripts", 0, 0);
+        GameObject scripts = Make("scripts", 0, 0);
         scripts.tag = "scripts";
         game = scripts.AddComponent<GameController>();
         game.obstaclePrefab = obstaclePrefab;
