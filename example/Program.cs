@@ -12,7 +12,7 @@ using UnityEngine.UI;
 /// </summary>
 public class Runner
 {
-    const string Commands = "commands: wait S, tap, space, a button's name, ad finish, ad skip, net off, net on, quit";
+    const string Commands = "commands: wait S, tap, space, a button's name, look, ad finish, ad skip, net off, net on, quit";
     public Scene scene;
     public bool quit;
     Dictionary<string, Action> buttons;
@@ -40,6 +40,9 @@ public class Runner
     {
         string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         command = string.Join(" ", words);
+        // An ad on screen covers the game.
+        if ((command == "tap" || command == "space" || buttons.ContainsKey(command)) && (Advertisement.isShowing || AppLovin.IsShowing()))
+            return "an ad is on screen";
         switch (command)
         {
             case "tap": Engine.Step(tap: true); break;
@@ -52,6 +55,7 @@ public class Runner
                 break;
             case "net off": Application.internetReachability = NetworkReachability.NotReachable; break;
             case "net on": Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; break;
+            case "look": return Look() + State();
             case "quit":
                 Engine.Quit();
                 quit = true;
@@ -91,13 +95,46 @@ public class Runner
         return "[" + scene.game.GetGameState() + "] " + string.Join(" | ", shown);
     }
 
+    /// <summary>
+    /// What the renderer would draw: the camera's size, then each active object at the top of the
+    /// scene that it or a child draws, with its position and the sprite of it or its first child.
+    /// </summary>
+    string Look()
+    {
+        CultureInfo inv = CultureInfo.InvariantCulture;
+        string seen = "camera " + scene.cam.GetComponent<Camera>().orthographicSize.ToString("0.00", inv) + "\n";
+        foreach (GameObject o in Engine.Scene().Where(o => o.transform.parent == null && o.activeSelf))
+        {
+            if (!new[] { o.transform }.Concat(Descendants(o.transform)).Any(t => t.GetComponent<SpriteRenderer>() != null))
+                continue;
+            SpriteRenderer sprite = o.GetComponent<SpriteRenderer>() ?? (o.transform.childCount > 0 ? o.transform.GetChild(0).GetComponent<SpriteRenderer>() : null);
+            Vector3 p = o.transform.position;
+            seen += o.name + " " + p.x.ToString("0.00", inv) + "," + p.y.ToString("0.00", inv) + (sprite?.sprite != null ? " " + sprite.sprite.name : "") + "\n";
+        }
+        return seen;
+    }
+
     static IEnumerable<Transform> Descendants(Transform t)
     {
         return Enumerable.Range(0, t.childCount).Select(t.GetChild).SelectMany(c => new[] { c }.Concat(Descendants(c)));
     }
 
-    static void Main()
+    /// <summary>
+    /// The device's screen size in pixels, WIDTHxHEIGHT, as the optional argument.
+    /// </summary>
+    static int Main(string[] args)
     {
+        if (args.Length > 0)
+        {
+            string[] size = args[0].Split('x');
+            if (args.Length > 1 || size.Length != 2 || !int.TryParse(size[0], out int width) || !int.TryParse(size[1], out int height) || width <= 0 || height <= 0)
+            {
+                Console.Error.WriteLine("the screen size is WIDTHxHEIGHT in pixels, e.g. 1440x1920");
+                return 2;
+            }
+            Screen.width = width;
+            Screen.height = height;
+        }
         Runner runner = new Runner();
         Console.WriteLine("A ninja between two walls; " + Commands);
         Console.WriteLine(runner.State());
@@ -109,5 +146,6 @@ public class Runner
         }
         if (!runner.quit)
             Engine.Quit();
+        return 0;
     }
 }

@@ -25,6 +25,7 @@ namespace UnityEngine.Advertisements
         static ShowOptions showing;
 
         public static bool isInitialized { get; private set; }
+        public static bool isShowing => showing != null;
 
         internal static void Reset()
         {
@@ -120,6 +121,11 @@ public static class AppLovin
     public static bool IsIncentInterstitialReady()
     {
         return rewarded;
+    }
+
+    public static bool IsShowing()
+    {
+        return showing != null;
     }
 
     public static void ShowInterstitial()
