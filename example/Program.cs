@@ -40,8 +40,8 @@ public class Runner
     {
         string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         command = string.Join(" ", words);
-        // An ad on screen covers the game.
-        if ((command == "tap" || command == "space" || buttons.ContainsKey(command)) && (Advertisement.isShowing || AppLovin.IsShowing()))
+        // An ad on screen covers the game, and the engine runs no frame under it.
+        if ((words.FirstOrDefault() == "wait" || command == "tap" || command == "space" || buttons.ContainsKey(command)) && (Advertisement.isShowing || AppLovin.IsShowing()))
             return "an ad is on screen";
         switch (command)
         {
@@ -76,6 +76,7 @@ public class Runner
                     return Commands;
                 break;
         }
+        Engine.EndFrame();
         return State();
     }
 
@@ -137,6 +138,8 @@ public class Runner
         }
         Runner runner = new Runner();
         Console.WriteLine("A ninja between two walls; " + Commands);
+        // Nothing is drawn before the first frame has started every script.
+        Engine.Step();
         Console.WriteLine(runner.State());
         string line;
         while (!runner.quit && (line = Console.ReadLine()) != null)

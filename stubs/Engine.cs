@@ -273,6 +273,15 @@ namespace UnityEngine
 
             Input.tap = false;
             Input.space = false;
+            EndFrame();
+        }
+
+        /// <summary>
+        /// The end of a frame: destroyed objects leave the scene. On the device a click or an ad's
+        /// close is handled inside a frame, so the start calls it after one.
+        /// </summary>
+        public static void EndFrame()
+        {
             objects.RemoveAll(o => o.gone);
         }
 
