@@ -121,22 +121,32 @@ public class Runner
     }
 
     /// <summary>
-    /// The device's screen size in pixels, WIDTHxHEIGHT, as the optional argument.
+    /// The device at launch, as the optional arguments in either order: its screen size in pixels,
+    /// WIDTHxHEIGHT, and offline, for a device with no connection.
     /// </summary>
     static int Main(string[] args)
     {
-        if (args.Length > 0)
+        bool sized = false, offline = false;
+        foreach (string arg in args)
         {
-            string[] size = args[0].Split('x');
-            if (args.Length > 1 || size.Length != 2 || !int.TryParse(size[0], out int width) || !int.TryParse(size[1], out int height) || width <= 0 || height <= 0)
+            string[] size = arg.Split('x');
+            if (arg == "offline" && !offline)
+                offline = true;
+            else if (!sized && size.Length == 2 && int.TryParse(size[0], out int width) && int.TryParse(size[1], out int height) && width > 0 && height > 0)
             {
-                Console.Error.WriteLine("the screen size is WIDTHxHEIGHT in pixels, e.g. 1440x1920");
+                Screen.width = width;
+                Screen.height = height;
+                sized = true;
+            }
+            else
+            {
+                Console.Error.WriteLine("the arguments, each optional and in either order, are the screen size, WIDTHxHEIGHT in pixels, e.g. 1440x1920, and offline, to start with no connection");
                 return 2;
             }
-            Screen.width = width;
-            Screen.height = height;
         }
         Runner runner = new Runner();
+        if (offline)
+            Application.internetReachability = NetworkReachability.NotReachable;
         Console.WriteLine("A ninja between two walls; " + Commands);
         // Nothing is drawn before the first frame has started every script.
         Engine.Step();
