@@ -277,7 +277,7 @@ public class GameController : MonoBehaviour
                 {
                     ads.OnGameOver();
                     ShowGameOverUI();
-                }else if(gameState == GAME_STATE.CONTINUE)
+                }else if(gameState == GAME_STATE.CONTINUE && currMsgContinue == MSG_CONTINUE_TYPE.NONE)
                 {
                     ShowContinue();
                 }

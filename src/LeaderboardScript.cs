@@ -69,5 +69,6 @@ public class LeaderboardScript : MonoBehaviour
     public void OnLogOut()
     {
         ((PlayGamesPlatform)Social.Active).SignOut();
+        loggedIn = false;
     }
 }

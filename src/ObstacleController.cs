@@ -59,7 +59,8 @@ public class ObstacleController : MonoBehaviour
                 case GAME_STATE.TUTORIAL:
                 case GAME_STATE.GAME:
                     // The dead flag makes the child animator switch only when the state changes.
-                    // Returning to GAME after a continue turns the animation back on.
+                    // Returning to GAME after a continue turns back on only an animation that ran;
+                    // a static graphic's animator stays off.
                     if (dead)
                     {
                         transform.GetChild(0).GetComponent<Animator>().enabled = true;
@@ -72,8 +73,8 @@ public class ObstacleController : MonoBehaviour
                 case GAME_STATE.GAME_OVER:
                     if (!dead)
                     {
+                        dead = transform.GetChild(0).GetComponent<Animator>().enabled;
                         transform.GetChild(0).GetComponent<Animator>().enabled = false;
-                        dead = true;
                     }
                     break;
 
@@ -117,7 +118,7 @@ public class ObstacleController : MonoBehaviour
 
         if (rotation != 0)
         {
-            Quaternion rot = Quaternion.Euler(0, 0, rotation == -1 ? 90 : -90);
+            Quaternion rot = Quaternion.Euler(0, 0, 0);
             transform.rotation = rot;
         }
 

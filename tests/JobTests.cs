@@ -208,7 +208,8 @@ public class JobTests : GameTest
         Do("net off");
         DieWithContinue();
         Assert.EndsWith("continueMsgText \"Not available. No internet connection?\" | whiteScreen", Do("continueScreen"));
-        Assert.Contains("continueScreen | continueText", Do("wait 1", "continueMsgScreen"));
+        Assert.DoesNotContain("continueText", Do("wait 1"));
+        Assert.Contains("continueScreen | continueText", Do("continueMsgScreen"));
         Assert.Equal(GAME_STATE.CONTINUE, State);
         Do("wait 5");
         Assert.Equal(GAME_STATE.GAME_OVER, State);
@@ -310,6 +311,9 @@ public class JobTests : GameTest
         Assert.Contains("score 0 reported to YOUR_LEADERBOARD_ID", output.ToString());
         Do("wait 1.1", "addScoreToLeadBtn");
         Assert.EndsWith("Leaderboard YOUR_LEADERBOARD_ID: you, 0\n", output.ToString().Replace("\r", ""));
+        Game.leaderboard.GetComponent<LeaderboardScript>().OnLogOut();
+        Do("addScoreToLeadBtn");
+        Assert.EndsWith("signed in\nPlay Games: score 0 reported to YOUR_LEADERBOARD_ID\nLeaderboard YOUR_LEADERBOARD_ID: you, 0\n", output.ToString().Replace("\r", ""));
         Do("quit");
         Assert.EndsWith("Play Games: signed out\n", output.ToString().Replace("\r", ""));
     }

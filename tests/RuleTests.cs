@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -23,6 +24,25 @@ public class RuleTests : GameTest
             return Player.jumpSpeed / 11 * 7;
         }).ToArray();
         Assert.Equal(new[] { 4, 5, 6, 6.5f, 6.5f, 6.5f, 7, 7, 7.5f }, speeds, new Near());
+    }
+
+    // An unturned graphic resets a turned one, and a static graphic's animator stays off when the
+    // game comes back from a continue.
+    [Fact]
+    public void AStaticUnturnedGraphicStaysUprightAndStillThroughAContinue()
+    {
+        StartPlaying();
+        PlayUntil(() => Obstacles.Length > 0);
+        GameObject obstacle = Obstacles[0];
+        obstacle.GetComponent<ObstacleController>().SetObstacleGraphic(0, true, false);
+        obstacle.GetComponent<ObstacleController>().SetObstacleGraphic(3, true, false);
+        FieldInfo state = typeof(GameController).GetField("gameState", BindingFlags.Instance | BindingFlags.NonPublic);
+        state.SetValue(Game, GAME_STATE.CONTINUE);
+        Do("wait 0.02");
+        state.SetValue(Game, GAME_STATE.GAME);
+        Do("wait 0.02");
+        Assert.Equal(0, obstacle.transform.rotation.eulerAngles.z);
+        Assert.False(obstacle.transform.GetChild(0).GetComponent<Animator>().enabled);
     }
 
     [Fact]
