@@ -346,11 +346,11 @@ public class GameController : MonoBehaviour
 
         // Obstacle graphics change every changeGraphicEveryPTS waves. A value of zero makes this
         // integer division throw.
-        int grafNum = obstacleWaveNum / changeGraphicEveryPTS;
+        int graphicNum = obstacleWaveNum / changeGraphicEveryPTS;
 
         for(int i = 0; i < obstacleNum; i++)
         {
-            AddObstacle(leftSide, posY, grafNum);
+            AddObstacle(leftSide, posY, graphicNum);
             posY += obstacleSizeY;
 
             // The first wave's top obstacle is kept as firstObstacle. Scoring only starts after
@@ -536,19 +536,19 @@ public class GameController : MonoBehaviour
         }
 
         wallSpritePrefab.GetComponent<BGScript>().speed = newSpeed;
-        GameObject[] bgs = GameObject.FindGameObjectsWithTag("solidWall");
-        foreach(GameObject bg in bgs)
+        GameObject[] wallSprites = GameObject.FindGameObjectsWithTag("solidWall");
+        foreach(GameObject wallSprite in wallSprites)
         {
-            bg.GetComponent<BGScript>().speed = newSpeed;
+            wallSprite.GetComponent<BGScript>().speed = newSpeed;
         }
 
         // Background moves at half speed, which gives a parallax effect against the walls and
         // obstacles.
         bgPrefab.GetComponent<BGScript>().speed = newSpeed / 2.0f;
-        GameObject[] bs = GameObject.FindGameObjectsWithTag("bg");
-        foreach(GameObject bTemp in bs)
+        GameObject[] bgs = GameObject.FindGameObjectsWithTag("bg");
+        foreach(GameObject bg in bgs)
         {
-            bTemp.GetComponent<BGScript>().speed = newSpeed / 2.0f;
+            bg.GetComponent<BGScript>().speed = newSpeed / 2.0f;
         }
 
         player.GetComponent<PlayerController>().ChangeSpeed(newSpeed);
@@ -1049,9 +1049,9 @@ public class GameController : MonoBehaviour
 
     //------------------------------
 
-    public void RevivePlayerShowOK(bool really)
+    public void RevivePlayerShowOK(bool rewarded)
     {
-        if(really)
+        if(rewarded)
         {
             ShowContinueMsgOK();
         }else

@@ -8,7 +8,7 @@ public class ObstacleController : MonoBehaviour
 {
     GameObject gameController;
     float speed;
-    bool dead;
+    bool animationStopped;
     public Sprite obstGraphic1;
     public Sprite obstGraphic2L;
     public Sprite obstGraphic2R;
@@ -36,7 +36,7 @@ public class ObstacleController : MonoBehaviour
         
         gameController = GameObject.FindGameObjectWithTag("scripts");
 
-        dead = false;
+        animationStopped = false;
 
         rotation = 0;
     }
@@ -58,22 +58,22 @@ public class ObstacleController : MonoBehaviour
 
                 case GAME_STATE.TUTORIAL:
                 case GAME_STATE.GAME:
-                    // The dead flag makes the child animator switch only when the state changes.
-                    // Returning to GAME after a continue turns back on only an animation that ran;
-                    // a static graphic's animator stays off.
-                    if (dead)
+                    // The animationStopped flag makes the child animator switch only when the state
+                    // changes. Returning to GAME after a continue turns back on only an animation
+                    // that ran; a static graphic's animator stays off.
+                    if (animationStopped)
                     {
                         transform.GetChild(0).GetComponent<Animator>().enabled = true;
-                        dead = false;
+                        animationStopped = false;
                     }
                     Move();
                     break;
 
                 case GAME_STATE.CONTINUE:
                 case GAME_STATE.GAME_OVER:
-                    if (!dead)
+                    if (!animationStopped)
                     {
-                        dead = transform.GetChild(0).GetComponent<Animator>().enabled;
+                        animationStopped = transform.GetChild(0).GetComponent<Animator>().enabled;
                         transform.GetChild(0).GetComponent<Animator>().enabled = false;
                     }
                     break;
@@ -125,7 +125,7 @@ public class ObstacleController : MonoBehaviour
         // This is a normalized start time from 0 to 1 for Animator.Play, so animated obstacles do
         // not all play in step.
         float randomFrame = randomStartFrame ? Random.Range(0.0f, 1.0f) : 0.0f;
-        bool rot2 = true;
+        bool rotate = true;
         Sprite sprite;
         string animName = string.Empty;
         bool animationEnabled = true;
@@ -150,7 +150,7 @@ public class ObstacleController : MonoBehaviour
                     animName = "anim2R";
                 }
                 // Left and right variants have their own sprites per side and are not rotated.
-                rot2 = false;
+                rotate = false;
                 break;
             case 2:
                 sprite = obstGraphic3;
@@ -169,7 +169,7 @@ public class ObstacleController : MonoBehaviour
                 }
 
                 animationEnabled = false;
-                rot2 = false;
+                rotate = false;
                 break;
             case 4:
                 sprite = obstGraphic5;
@@ -185,12 +185,12 @@ public class ObstacleController : MonoBehaviour
                 break;
             case 8:
                 sprite = obstGraphic8;
-                rot2 = false;
+                rotate = false;
                 animationEnabled = false;
                 break;
             case 9:
                 sprite = obstGraphic9;
-                rot2 = false;
+                rotate = false;
                 animName = "anim9";
                 break;
             case 7:
@@ -214,7 +214,7 @@ public class ObstacleController : MonoBehaviour
             transform.GetChild(0).GetComponent<Animator>().Play(animName, 0, randomFrame);
         }
 
-        if (rot2)
+        if (rotate)
         {
             Quaternion rot = Quaternion.Euler(0, 0, leftSide ? -90 : 90);
             transform.rotation = rot;

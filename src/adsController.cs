@@ -24,7 +24,7 @@ public class adsController : MonoBehaviour
 
     bool rewardPlayer;
 
-    string AppLovinSDK;
+    string AppLovinSdkKey;
     string UnityAdsID;
 
     public GameObject gameController;
@@ -71,10 +71,10 @@ public class adsController : MonoBehaviour
 
         rewardPlayer = false;
 
-        AppLovinSDK = "YOUR_APPLOVIN_SDK_KEY";
+        AppLovinSdkKey = "YOUR_APPLOVIN_SDK_KEY";
         UnityAdsID = "YOUR_UNITY_ADS_GAME_ID";
 
-        AppLovin.SetSdkKey(AppLovinSDK);
+        AppLovin.SetSdkKey(AppLovinSdkKey);
 
         AppLovin.InitializeSdk();
 
@@ -297,7 +297,7 @@ public class adsController : MonoBehaviour
     /// <summary>
     /// Only a finished Unity Ads video grants the revive; skipped and failed do not.
     /// </summary>
-    void AdCallbackhanler(ShowResult result)
+    void AdCallbackHandler(ShowResult result)
     {
         switch (result)
         {
@@ -331,7 +331,7 @@ public class adsController : MonoBehaviour
 
         const string placementId = "rewardedVideo";
 
-        var showOptions = new ShowOptions { resultCallback = AdCallbackhanler };
+        var showOptions = new ShowOptions { resultCallback = AdCallbackHandler };
 
         if (Advertisement.IsReady(placementId))
         {
