@@ -12,7 +12,7 @@ public class CameraScript : MonoBehaviour {
 		constW = alwaysVisible.GetComponent<SpriteRenderer> ().bounds.size.x;
 		constH = alwaysVisible.GetComponent<SpriteRenderer> ().bounds.size.y;
 
-		scrRatio = (float)Screen.width / (float)Screen.height;
+		scrRatio = (float)Screen.width / Screen.height;
 		fixedRatio = constW / constH;
 
 		// A wider screen than the sprite fits its height (half-height as orthographicSize);
@@ -35,7 +35,7 @@ public class CameraScript : MonoBehaviour {
 
 	public int GetScreenH() {
 		if (scrRatio > fixedRatio)
-			return (int) Screen.height;
+			return Screen.height;
 		else
 			return Mathf.RoundToInt (Screen.width / fixedRatio);
 	}

@@ -375,7 +375,7 @@ public class GameController : MonoBehaviour
         }else
         {
             //calculate
-            paddingBtwObstaclesY = (float)(paddingBtwObstaclesYDuringPTS + 1 - obstacleWaveNum + paddingBtwObstaclesYStartPTS) / (float)(paddingBtwObstaclesYDuringPTS + 1);
+            paddingBtwObstaclesY = (float)(paddingBtwObstaclesYDuringPTS + 1 - obstacleWaveNum + paddingBtwObstaclesYStartPTS) / (paddingBtwObstaclesYDuringPTS + 1);
             paddingBtwObstaclesY = Rescale(0.0f, 1.0f, minPaddingBtwObstaclesYDefault, maxPaddingBtwObstaclesYDefault, paddingBtwObstaclesY);
         }
     }
@@ -401,11 +401,9 @@ public class GameController : MonoBehaviour
         tpos.y = y;
         tpos.z = 5.0f;
 
-        Quaternion rot = Quaternion.Euler(0.0f, 0.0f, 0.0f);
-
         lastObstacle = Instantiate(obstaclePrefab);
         lastObstacle.transform.position = tpos;
-        lastObstacle.transform.rotation = rot;
+        lastObstacle.transform.rotation = Quaternion.Euler(0.0f, 0.0f, 0.0f);
 
         if(leftSide)
         {
@@ -430,7 +428,6 @@ public class GameController : MonoBehaviour
 
         float createPosY = alwaysVisibleArea.transform.position.y - (alwaysVisibleArea.GetComponent<SpriteRenderer>().bounds.size.y / 2.0f) + (bgSizeY / 2.0f);
 
-        Quaternion rot;
         Vector3 tpos;
 
         GameObject go;
@@ -439,14 +436,13 @@ public class GameController : MonoBehaviour
         // covered, with one extra tile above. At least one tile is always made.
         do
         {
-            rot= Quaternion.Euler(0.0f, 0.0f, 0.0f);
             tpos.x = 0.0f;
             tpos.z = 10.0f;
             tpos.y = createPosY;
 
             go = Instantiate(bgPrefab);
             go.transform.position = tpos;
-            go.transform.rotation = rot;
+            go.transform.rotation = Quaternion.Euler(0.0f, 0.0f, 0.0f);
 
             createPosY += bgSizeY;
 
@@ -744,7 +740,7 @@ public class GameController : MonoBehaviour
 
         float addScoreBtnRatio = addScoreToLeadBtn.GetComponent<RectTransform>().sizeDelta.x / addScoreToLeadBtn.GetComponent<RectTransform>().sizeDelta.y;
         // Height matches the share button, and width keeps its own aspect ratio.
-        addScoreToLeadBtn.GetComponent<RectTransform>().sizeDelta = new Vector2(((float)shareBtn.GetComponent<RectTransform>().sizeDelta.y) * addScoreBtnRatio, shareBtn.GetComponent<RectTransform>().sizeDelta.y);
+        addScoreToLeadBtn.GetComponent<RectTransform>().sizeDelta = new Vector2(shareBtn.GetComponent<RectTransform>().sizeDelta.y * addScoreBtnRatio, shareBtn.GetComponent<RectTransform>().sizeDelta.y);
 
         float showLeadBtnRatio = showLeadBtn.GetComponent<RectTransform>().sizeDelta.x / showLeadBtn.GetComponent<RectTransform>().sizeDelta.y;
         showLeadBtn.GetComponent<RectTransform>().sizeDelta = new Vector2(GetScreenW() / 5.0f, (GetScreenW() / 5.0f) / showLeadBtnRatio);

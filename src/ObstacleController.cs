@@ -118,8 +118,7 @@ public class ObstacleController : MonoBehaviour
 
         if (rotation != 0)
         {
-            Quaternion rot = Quaternion.Euler(0, 0, 0);
-            transform.rotation = rot;
+            transform.rotation = Quaternion.Euler(0, 0, 0);
         }
 
         // This is a normalized start time from 0 to 1 for Animator.Play, so animated obstacles do
@@ -216,8 +215,7 @@ public class ObstacleController : MonoBehaviour
 
         if (rotate)
         {
-            Quaternion rot = Quaternion.Euler(0, 0, leftSide ? -90 : 90);
-            transform.rotation = rot;
+            transform.rotation = Quaternion.Euler(0, 0, leftSide ? -90 : 90);
             // rotation records the applied turn: -1 for left (-90 degrees), 1 for right (90
             // degrees), 0 for none.
             rotation = leftSide ? -1 : 1;

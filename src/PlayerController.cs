@@ -190,7 +190,7 @@ public class PlayerController : MonoBehaviour
         // Continue is offered once per game, for a nonzero score of at least
         // percentOfHighscoreToContinue percent of the highscore. With highscore 40 and 75 percent,
         // score 30 qualifies. Here highscore is at least score, so it is never zero.
-        if (!playerRevived && score > 0 && ((float)score) / ((float)highscore) >= gameController.GetComponent<GameController>().percentOfHighscoreToContinue / 100.0f)
+        if (!playerRevived && score > 0 && (float)score / highscore >= gameController.GetComponent<GameController>().percentOfHighscoreToContinue / 100.0f)
         {
             playerSprite.GetComponent<Animator>().enabled = false;
 
@@ -246,7 +246,7 @@ public class PlayerController : MonoBehaviour
 
         // Picks jump sound 1, 2 or 3, never the same as the last one. lastJumpAudioID starts at 0,
         // so the first pick is free.
-        int num = 1;
+        int num;
         do
         {
             num = Random.Range(1, 4);
