@@ -85,7 +85,7 @@ namespace GooglePlayGames
     }
 }
 
-// Plugin and Play services types that src/ names and no job calls: declarations only.
+// Plugin and Play services types that src/ names and nothing calls: declarations only.
 namespace GooglePlayGames.Native.PInvoke
 {
     public class PlatformConfiguration { }

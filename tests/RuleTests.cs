@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules that the jobs rest on, where a job's own test takes one path only.
+/// The rules that the features rest on, where a feature's own test takes one path only.
 /// </summary>
 public class RuleTests : GameTest
 {

@@ -7,9 +7,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job of the game, from the start with typed commands.
+/// One test for each feature of the game, from the start with typed commands.
 /// </summary>
-public class JobTests : GameTest
+public class FeatureTests : GameTest
 {
     const string Menu = "[MENU] menuText \"NINJA\" | playBtn \"PLAY\" | rateBtn | rateText \"RATE\" | showLeadBtn";
 
